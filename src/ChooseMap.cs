@@ -29,8 +29,6 @@ public class ChooseMap : MonoBehaviour {
 			tempCrystal = 999;
 		}
 		if(!countCrystal) {//如果是地圖選擇地圖
-			// Both branches perform the same unlock, so every map currently opens regardless of
-			// crystal total.
 			if(tempCrystal >= crystalUnLock) {//如果總水晶數量大於解鎖數量
 				//unlock
 				mLock = false;
@@ -49,19 +47,19 @@ public class ChooseMap : MonoBehaviour {
 				}
 			}
 			else {
-				mLock = false;
-				guiTexture.color = colorUnLock;
+				mLock = true;
+				guiTexture.color = colorLock;
 				if(crystal != null) {
-					crystal.SetActive(false);
+					crystal.SetActive(true);
 				}
 				if(masterKey != null) {
-					masterKey.SetActive(false);
+					masterKey.SetActive(true);
 				}
 				if(textCrystal != null) {
-					textCrystal.SetActive(false);
+					textCrystal.SetActive(true);
 				}
 				if(nameMap != null) {
-					nameMap.SetActive(true);
+					nameMap.SetActive(false);
 				}
 			}
 			// Base scale is only needed for the press tween, which runs only in map mode.

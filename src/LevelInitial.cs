@@ -164,9 +164,9 @@ public class LevelInitial : MonoBehaviour
 		if (countTime) { timeCount += Time.deltaTime; }
 		
 		if (guiScore != null) { 
-			// The shown score climbs 5 per frame, so a score such as 12 is shown as 15. TotalScore
-			// jumps it straight to score.
-			if (tempScore < score) { tempScore += 5; }
+			// The shown score climbs 5 per frame and stops at the score. TotalScore jumps it straight
+			// to score.
+			if (tempScore < score) { tempScore += 5; if (tempScore > score) { tempScore = score; } }
 			guiScore.text = tempScore.ToString(); 
 		}
 		

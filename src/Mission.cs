@@ -152,6 +152,7 @@ public class Mission : MonoBehaviour
 			} else {
 				text.gameObject.SetActive(false);
 				trueClear.enabled = true;
+				Single.Instance().MSL[LEVELSTATE].MSD[INDEXMISSION-1].missionClear = true;
 				LevelInitial.inst.IncreaseCystal();
 				// endProcess makes each mission add its crystal only once.
 				endProcess = true;
