@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -38,10 +40,26 @@ static class Run {
 	public static string Text (string path) { return Get<GUIText>(path).text; }
 
 	/// <summary>
-	/// From the logo to a stage, with Ready and Go over.
+	/// From the logo to a stage, with Ready and Go over and the first monsters solid.
 	/// </summary>
 	public static LevelInitial Stage (int index) {
-		Do("wait 3.2", "load " + index, "wait 3");
+		Do("wait 3.2", "load " + index, "wait 4");
 		return LevelInitial.inst;
+	}
+
+	/// <summary>
+	/// Puts the object on the target and back, as the hammer's swing or a step of the player.
+	/// </summary>
+	public static void Touch (string name, Component target) {
+		Vector3 back = Find(name).transform.position;
+		Do(Move(name, target.transform.position), Move(name, back));
+	}
+
+	public static string Move (string name, Vector3 p) {
+		return string.Format(CultureInfo.InvariantCulture, "move {0} {1} {2} {3}", name, p.x, p.y, p.z);
+	}
+
+	public static T[] All<T> () where T : Component {
+		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
 	}
 }

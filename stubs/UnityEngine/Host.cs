@@ -14,6 +14,7 @@ namespace UnityEngine {
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static object pendingScene;
 		internal static int frame;
+		static GameObject pressed;
 		static List<Tuple<string, int, Action>> scenes = new List<Tuple<string, int, Action>>();
 
 		/// <summary>
@@ -31,6 +32,7 @@ namespace UnityEngine {
 			Resources.assets.Clear();
 			Physics.Clear();
 			pendingScene = null;
+			pressed = null;
 			frame = 0;
 			Time.now = 0;
 			Time.timeScale = 1;
@@ -51,19 +53,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// OnMouseDown, then OnMouseUp.
+		/// Pressed and released in the next frame, after the Start phase: OnMouseDown, then OnMouseUp.
 		/// </summary>
-		public static void Press (GameObject go) {
-			go.Receive("OnMouseDown", null);
-			go.Receive("OnMouseUp", null);
-		}
+		public static void Press (GameObject go) { pressed = go; }
 
 		public static void Run (float seconds) {
 			for (float t = 0; t < seconds - step / 2; t += step) { Frame(); }
 		}
 
 		/// <summary>
-		/// One frame: Awake and Start where due, triggers, Update, coroutines and invokes,
+		/// One frame: Awake and Start where due, triggers, a press, Update, coroutines and invokes,
 		/// LateUpdate, OnGUI, then the destroys and the scene load asked for during the frame.
 		/// </summary>
 		public static void Frame () {
@@ -73,6 +72,11 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray()) { Wake(go); }
 			Each(b => { if (!b.started) { b.started = true; b.Call("Start", null); } }, true);
 			Physics.Step();
+			if ((object)pressed != null) {
+				pressed.Receive("OnMouseDown", null);
+				pressed.Receive("OnMouseUp", null);
+				pressed = null;
+			}
 			Each(b => b.Call("Update", null));
 			foreach (MonoBehaviour b in Behaviours()) {
 				foreach (Routine r in b.routines.ToArray()) {
