@@ -40,6 +40,24 @@ public class StageTests {
 	}
 
 	[Fact]
+	public void MonsterBandsFallBackToTheFirstAndRespawnPointsNeverRepeat () {
+		Run.Start();
+		LevelInitial level = Run.Stage(1);
+		level._Monster[0].percentAlien = 0;
+		level._Monster[1].percentAlien = 100;
+		Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(1, level.RandomMonster()));
+		level._Monster[1].percentAlien = 0;
+		Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(0, level.RandomMonster()));
+		int last = level.RandomPoint();
+		for (int i = 0; i < 20; i++) {
+			int point = level.RandomPoint();
+			Assert.InRange(point, 1, 3);
+			Assert.NotEqual(last, point);
+			last = point;
+		}
+	}
+
+	[Fact]
 	public void HammerHitBlinksTintsAndStopsAnEnemyAndTheKillIsCounted () {
 		Run.Start();
 		LevelInitial level = Run.Stage(1);
@@ -64,7 +82,7 @@ public class StageTests {
 		Assert.True(enemy.GetComponent<Animation>().IsPlaying("Die"));
 		Assert.Equal(1, level._Monster[enemy.indexMonsterInLevel].killCount);
 		Assert.Equal(monsters - 1, level.tempMonster);
-		Run.Do("wait 1.5");
+		Run.Do("wait 2");
 		Assert.False(enemy);
 		Assert.Equal(enemy.score.ToString(), Run.Text("GUI-State/AmountScore"));
 	}

@@ -50,7 +50,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+		static List<Tuple<Collider, Collider>> touching = new List<Tuple<Collider, Collider>>();
 
 		static List<Collider> Colliders () {
 			List<Collider> list = new List<Collider>();
@@ -94,7 +94,7 @@ namespace UnityEngine {
 		/// </summary>
 		internal static void Step () {
 			List<Collider> list = Colliders();
-			HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
+			List<Tuple<Collider, Collider>> now = new List<Tuple<Collider, Collider>>();
 			for (int i = 0; i < list.Count; i++) {
 				for (int j = i + 1; j < list.Count; j++) {
 					Collider a = list[i], b = list[j];
@@ -103,7 +103,7 @@ namespace UnityEngine {
 					}
 				}
 			}
-			HashSet<Tuple<Collider, Collider>> before = touching;
+			List<Tuple<Collider, Collider>> before = touching;
 			touching = now;
 			foreach (Tuple<Collider, Collider> pair in now) { Trigger(pair, before.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter"); }
 			foreach (Tuple<Collider, Collider> pair in before) {
