@@ -62,14 +62,13 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// One frame: Awake and Start where due, triggers, a press, Update, coroutines and invokes,
+		/// One frame: Start where due, triggers, a press, Update, coroutines and invokes,
 		/// LateUpdate, OnGUI, then the destroys and the scene load asked for during the frame.
 		/// </summary>
 		public static void Frame () {
 			frame++;
 			Time.deltaTime = step * Time.timeScale;
 			Time.now += Time.deltaTime;
-			foreach (GameObject go in objects.ToArray()) { Wake(go); }
 			Each(b => { if (!b.started) { b.started = true; b.Call("Start", null); } }, true);
 			Physics.Step();
 			if ((object)pressed != null) {
@@ -160,7 +159,9 @@ namespace UnityEngine {
 			Application.loadedLevel = scene != null ? scene.Item2 : -1;
 			Console.WriteLine("Loaded scene " + (scene != null ? scene.Item1 : wanted));
 			if (scene != null && scene.Item3 != null) { scene.Item3(); }
-			foreach (GameObject go in objects.ToArray()) { Wake(go); }
+			foreach (GameObject go in objects.ToArray()) {
+				if (go.transform.parent == null) { Wake(go); }
+			}
 		}
 
 		internal static void Log (MonoBehaviour b, string method, Exception e) {

@@ -271,7 +271,7 @@ namespace UnityEngine {
 			string key = type.FullName + "." + methodName;
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m)) {
-				for (Type t = type; m == null && t != typeof(Component); t = t.BaseType) {
+				for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType) {
 					foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (candidate.Name == methodName && candidate.GetParameters().Length <= 1) { m = candidate; break; }
 					}
