@@ -217,7 +217,8 @@ public static class Scenes {
 
 	/// <summary>
 	/// A stage: the level with its stones, respawn points and monsters, walls round a 9 x 9 floor,
-	/// the player with the hammer, the crystal and the HUD panels. Stage 2 also has the hazards.
+	/// the player with the hammer, the crystal (but where the boss is) and the HUD panels. Stage 2
+	/// also has the hazards.
 	/// </summary>
 	static LevelInitial Stage (int stage) {
 		GameObject level = Obj("Level");
@@ -266,13 +267,15 @@ public static class Scenes {
 		check.AddComponent<CheckCollider>();
 		Solid(check, 0.2f);
 
-		GameObject crystal = Obj("Crystal", null, 4, 0.5f, 4);
-		crystal.AddComponent<CrystalScript>().ptcDestroy = (GameObject)Resources.Load("CrystalDestroy");
-		crystal.AddComponent<CrystalColor>();
-		crystal.AddComponent<Renderer>().materials = new[] { new Material(), new Material() };
-		crystal.AddComponent<Animation>();
-		crystal.AddComponent<AudioSource>().clip = Clip("Crystal");
-		Solid(crystal, 0.5f);
+		if (stage != 76) {
+			GameObject crystal = Obj("Crystal", null, 4, 0.5f, 4);
+			crystal.AddComponent<CrystalScript>().ptcDestroy = (GameObject)Resources.Load("CrystalDestroy");
+			crystal.AddComponent<CrystalColor>();
+			crystal.AddComponent<Renderer>().materials = new[] { new Material(), new Material() };
+			crystal.AddComponent<Animation>();
+			crystal.AddComponent<AudioSource>().clip = Clip("Crystal");
+			Solid(crystal, 0.5f);
+		}
 
 		GameObject mission = Obj("GUI-Mission", null, 0, 0.5f);
 		for (int i = 1; i <= 3; i++) {
