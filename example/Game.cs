@@ -17,7 +17,17 @@ public static class Game {
 		Host.Frame();
 	}
 
+	/// <summary>
+	/// A value that can't be read (a number, a field's type) is said in one line and the run goes on.
+	/// </summary>
 	public static void Execute (string line) {
+		try { Perform(line); }
+		catch (Exception e) when (e is FormatException || e is InvalidCastException || e is ArgumentException || e is OverflowException) {
+			Console.WriteLine("Bad value in: " + line.Trim());
+		}
+	}
+
+	static void Perform (string line) {
 		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) { return; }
 		string command = words[0];
@@ -55,7 +65,7 @@ public static class Game {
 			go.SendMessage(words[2], value, SendMessageOptions.RequireReceiver);
 		}
 		else if (command == "set" && words.Length == 5) {
-			Component c = go.GetComponentsInChildren<Component>().FirstOrDefault(k => k.gameObject == go && k.GetType().Name == words[2]);
+			Component c = Components(go).FirstOrDefault(k => k.GetType().Name == words[2]);
 			FieldInfo f = c == null ? null : c.GetType().GetField(words[3]);
 			if (f == null) {
 				Console.WriteLine("No field " + words[2] + "." + words[3] + " on " + words[1]);
@@ -86,11 +96,18 @@ public static class Game {
 		return null;
 	}
 
+	/// <summary>
+	/// The object's own components, without its children's.
+	/// </summary>
+	static Component[] Components (GameObject go) {
+		return go.GetComponentsInChildren<Component>().Where(k => k.gameObject == go).ToArray();
+	}
+
 	static string Path (Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
 	static void Show (GameObject go) {
 		Console.WriteLine(Path(go.transform) + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position);
-		foreach (Component c in go.GetComponentsInChildren<Component>().Where(k => k.gameObject == go && !(k is Transform))) {
+		foreach (Component c in Components(go).Where(k => !(k is Transform))) {
 			var fields = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
 			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", fields.Select(f => f.Name + "=" + Format(f.GetValue(c)))));
 		}
