@@ -452,7 +452,7 @@ public class BossScript : MonoBehaviour {
 				}
 			} else if(!canRightMove && !canLeftMove) {
 				if(Random.Range(0,2)==0) {
-					moveDirection = t.forward*-1f;
+					moveDirection = t.right*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
@@ -460,11 +460,11 @@ public class BossScript : MonoBehaviour {
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
-					moveDirection = t.right*-1f;
+					moveDirection = t.right;
 				}	
 			} else if(!canLeftMove && !canBackMove){
 				if(Random.Range(0,2)==0) {
-					moveDirection = t.right;
+					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right*-1f;
 				}	

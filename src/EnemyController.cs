@@ -163,7 +163,7 @@ public class EnemyController : MonoBehaviour {
 				}
 			} else if(!canRightMove && !canLeftMove) {
 				if(Random.Range(0,2)==0) {
-					moveDirection = t.forward*-1f;
+					moveDirection = t.right*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
@@ -171,11 +171,11 @@ public class EnemyController : MonoBehaviour {
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
-					moveDirection = t.right*-1f;
+					moveDirection = t.right;
 				}	
 			} else if(!canLeftMove && !canBackMove){
 				if(Random.Range(0,2)==0) {
-					moveDirection = t.right;
+					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right*-1f;
 				}	

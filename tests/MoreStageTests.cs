@@ -40,6 +40,11 @@ public class MoreStageTests {
 		for (int thunder = 1; thunder <= 4; thunder++) {
 			Switch[] switches = Run.All<Switch>();
 			Assert.Equal(thunder, switches.Length);
+			// In this last step the boss walks the tiles, and never through the walls round the floor.
+			for (int i = 0; thunder == 4 && i < 60; i++) {
+				Run.Do("wait 0.5");
+				Assert.True(System.Math.Abs(boss.transform.position.x) < 4.1f && System.Math.Abs(boss.transform.position.z) < 4.1f);
+			}
 			foreach (Switch s in switches) { Run.Touch("Player", s); }
 			Assert.Single(Host.Objects, o => o.name == "Thunderbolt(Clone)" && o.activeSelf && o.GetComponent<Collider>().enabled);
 			Assert.Equal(new Color(1, 0.5f, 0.5f, 1), Run.Get<Renderer>("Boss/Boss").material.color);

@@ -115,6 +115,29 @@ public class StageTests {
 		Assert.NotEqual(new Vector3(4, 0, 0), enemy.transform.position);
 	}
 
+	/// <summary>
+	/// Dead ends with a second side blocked: the right (a corner), the left (the other corner) and
+	/// the back (between two stones). Each turn goes to an open side, never into a wall or stone.
+	/// </summary>
+	[Fact]
+	public void EnemyAtADeadEndWithASideBlockedTurnsOnlyToAnOpenSide () {
+		Vector3[] starts = { new Vector3(-4, 0, 4), new Vector3(4, 0, 4), new Vector3(-3, 0, 2) };
+		Vector3[] facing = { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(-1, 0, 0) };
+		for (int seed = 0; seed < 4; seed++) {
+			for (int k = 0; k < 3; k++) {
+				Run.Start(seed);
+				Run.Stage(1);
+				Transform[] blocks = GameObject.FindGameObjectsWithTag("Wall").Concat(GameObject.FindGameObjectsWithTag("Stone")).Select(o => o.transform).ToArray();
+				Transform enemy = ((GameObject)Object.Instantiate(Resources.Load("Rapter"), starts[k], Quaternion.LookRotation(facing[k]))).transform;
+				for (int i = 0; i < 60; i++) {
+					Run.Do("wait 0.05");
+					Vector3 p = enemy.position;
+					Assert.DoesNotContain(blocks, b => System.Math.Abs(b.position.x - p.x) < 0.9f && System.Math.Abs(b.position.z - p.z) < 0.9f);
+				}
+			}
+		}
+	}
+
 	[Fact]
 	public void EnemyTouchTakesAHeartAndTheLastHeartFailsTheStage () {
 		Run.Start();
