@@ -366,16 +366,15 @@ public class BossScript : MonoBehaviour {
 	
 	// 좌, 우 랜덤(x)
 	void CheckWay() {
-		bool canRightMove = false;
-		bool canLeftMove = false;
+		bool rightBlocked = false;
+		bool leftBlocked = false;
 
 		//Right
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right);
-		// canRightMove means blocked: it is true when the ray hits a wall, or a stone this unit
-		// cannot cross.
+		// Blocked when the ray hits a wall, or a stone this unit cannot cross.
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canRightMove = true;
+				rightBlocked = true;
 			} 
 		}
 
@@ -383,23 +382,23 @@ public class BossScript : MonoBehaviour {
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right*-1f);
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canLeftMove = true;
+				leftBlocked = true;
 			} 
 		}
 
-		if(!canRightMove || !canLeftMove) {
+		if(!rightBlocked || !leftBlocked) {
 			// Keeps going straight half the time, so a side turn is taken only when this roll is
 			// 1.
 			if(Random.Range(0,2)==1) {
-				if(!canRightMove && !canLeftMove) {
+				if(!rightBlocked && !leftBlocked) {
 					if(Random.Range(0,2)==0) {
 						moveDirection = t.right;
 					} else {
 						moveDirection = t.right*-1;
 					}	
-				} else if(!canRightMove) {
+				} else if(!rightBlocked) {
 					moveDirection = t.right;
-				} else if(!canLeftMove) {
+				} else if(!leftBlocked) {
 					moveDirection = t.right*-1;
 				}		
 			}
@@ -408,16 +407,16 @@ public class BossScript : MonoBehaviour {
 	
 	//뒤, 좌, 우 랜덤(x)
 	bool CheckWay2() {
-		bool canRightMove = false;
-		bool canLeftMove = false;
-		bool canBackMove = false;
+		bool rightBlocked = false;
+		bool leftBlocked = false;
+		bool backBlocked = false;
 		
 		//Back
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward*-1f);
 		
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canBackMove = true;
+				backBlocked = true;
 			} 
 		}
 		
@@ -426,7 +425,7 @@ public class BossScript : MonoBehaviour {
 		
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canRightMove = true;
+				rightBlocked = true;
 			} 
 		}
 
@@ -434,14 +433,13 @@ public class BossScript : MonoBehaviour {
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right*-1f);
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canLeftMove = true;
+				leftBlocked = true;
 			} 
 		}
 		
-		// The can* flags mean blocked, so this branch runs when at least one of back, right or
-		// left is open.
-		if(!canRightMove || !canLeftMove || !canBackMove) {
-			if(!canRightMove && !canLeftMove && !canBackMove) {
+		// Runs when at least one of back, right or left is open.
+		if(!rightBlocked || !leftBlocked || !backBlocked) {
+			if(!rightBlocked && !leftBlocked && !backBlocked) {
 				int rand = Random.Range(0,3);
 				if(rand == 0) {
 					moveDirection = t.right;
@@ -450,29 +448,29 @@ public class BossScript : MonoBehaviour {
 				} else if(rand == 2) {
 					moveDirection = t.forward*-1f;
 				}
-			} else if(!canRightMove && !canLeftMove) {
+			} else if(!rightBlocked && !leftBlocked) {
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.right*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
-			} else if(!canRightMove && !canBackMove){
+			} else if(!rightBlocked && !backBlocked){
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
-			} else if(!canLeftMove && !canBackMove){
+			} else if(!leftBlocked && !backBlocked){
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right*-1f;
 				}	
-			}  else if(!canRightMove) {
+			}  else if(!rightBlocked) {
 				moveDirection = t.right;
-			} else if(!canLeftMove) {
+			} else if(!leftBlocked) {
 				moveDirection = t.right*-1f;
-			} else if(!canBackMove) {
+			} else if(!backBlocked) {
 				moveDirection = t.forward*-1f;
 			}
 			return true;
@@ -490,23 +488,23 @@ public class BossScript : MonoBehaviour {
 		if(t.position == toPos && rotDirection == moveDirection) {
 			Walking = false;
 			
-			bool canFrontMove = false;
+			bool frontBlocked = false;
 			bool canEnemyDetect = false;
 			
 			//Front
 			ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward);
 			if(Physics.Raycast(ray, out hit, 1f, lm)) {
 				if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-					canFrontMove = true;
+					frontBlocked = true;
 				} 
 			}
 			// Only looked for when the front is open; a player in sight up to 10 units away skips
 			// the random side turn so the unit keeps heading at the player.
-			if(findPlayer && Physics.Raycast(ray, out hit, 10f, lm) && hit.transform.tag == "Player" && !canFrontMove) {
+			if(findPlayer && Physics.Raycast(ray, out hit, 10f, lm) && hit.transform.tag == "Player" && !frontBlocked) {
 				canEnemyDetect = true;
 			}
 			
-			if(!canFrontMove){ //canFrontMove == false
+			if(!frontBlocked){ //frontBlocked == false
 				if(!canEnemyDetect) { //canEnemyDetect == false
 					CheckWay();
 				}
@@ -538,17 +536,17 @@ public class BossScript : MonoBehaviour {
 			float fracJourney = distCovered / journeyLength;
 			t.position = Vector3.Lerp(curPos, toPos, fracJourney);
 			
-			bool canFrontMove = false;
+			bool enemyAhead = false;
 			ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward);
 			if(Physics.Raycast(ray, out hit, 1f, lm)) {
 				if(hit.transform.tag == "Enemy") {
-					canFrontMove = true;
+					enemyAhead = true;
 				} 
 			}
 
 			// Another enemy within one unit ahead turns this unit around and sends it back to the
 			// tile it came from.
-			if(canFrontMove){
+			if(enemyAhead){
 				Walking = false;
 				moveDirection = t.forward*-1f;
 				toPos = curPos;

@@ -83,14 +83,14 @@ public class EnemyController : MonoBehaviour {
 
 	// 좌, 우 랜덤(x)
 	void CheckWay() {
-		bool canRightMove = false;
-		bool canLeftMove = false;
+		bool rightBlocked = false;
+		bool leftBlocked = false;
 
 		//Right
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right);
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canRightMove = true;
+				rightBlocked = true;
 			} 
 		}
 
@@ -98,21 +98,21 @@ public class EnemyController : MonoBehaviour {
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right*-1f);
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canLeftMove = true;
+				leftBlocked = true;
 			} 
 		}
 
-		if(!canRightMove || !canLeftMove) {
+		if(!rightBlocked || !leftBlocked) {
 			if(Random.Range(0,2)==1) {
-				if(!canRightMove && !canLeftMove) {
+				if(!rightBlocked && !leftBlocked) {
 					if(Random.Range(0,2)==0) {
 						moveDirection = t.right;
 					} else {
 						moveDirection = t.right*-1;
 					}	
-				} else if(!canRightMove) {
+				} else if(!rightBlocked) {
 					moveDirection = t.right;
-				} else if(!canLeftMove) {
+				} else if(!leftBlocked) {
 					moveDirection = t.right*-1;
 				}		
 			}
@@ -121,16 +121,16 @@ public class EnemyController : MonoBehaviour {
 
 	//뒤, 좌, 우 랜덤(x)
 	bool CheckWay2() {
-		bool canRightMove = false;
-		bool canLeftMove = false;
-		bool canBackMove = false;
+		bool rightBlocked = false;
+		bool leftBlocked = false;
+		bool backBlocked = false;
 
 		//Back
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward*-1f);
 
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canBackMove = true;
+				backBlocked = true;
 			} 
 		}
 
@@ -139,7 +139,7 @@ public class EnemyController : MonoBehaviour {
 
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canRightMove = true;
+				rightBlocked = true;
 			} 
 		}
 
@@ -147,12 +147,12 @@ public class EnemyController : MonoBehaviour {
 		ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.right*-1f);
 		if(Physics.Raycast(ray, out hit, 1f,lm)) {
 			if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-				canLeftMove = true;
+				leftBlocked = true;
 			} 
 		}
 
-		if(!canRightMove || !canLeftMove || !canBackMove) {
-			if(!canRightMove && !canLeftMove && !canBackMove) {
+		if(!rightBlocked || !leftBlocked || !backBlocked) {
+			if(!rightBlocked && !leftBlocked && !backBlocked) {
 				int rand = Random.Range(0,3);
 				if(rand == 0) {
 					moveDirection = t.right;
@@ -161,29 +161,29 @@ public class EnemyController : MonoBehaviour {
 				} else if(rand == 2) {
 					moveDirection = t.forward*-1f;
 				}
-			} else if(!canRightMove && !canLeftMove) {
+			} else if(!rightBlocked && !leftBlocked) {
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.right*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
-			} else if(!canRightMove && !canBackMove){
+			} else if(!rightBlocked && !backBlocked){
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right;
 				}	
-			} else if(!canLeftMove && !canBackMove){
+			} else if(!leftBlocked && !backBlocked){
 				if(Random.Range(0,2)==0) {
 					moveDirection = t.forward*-1f;
 				} else {
 					moveDirection = t.right*-1f;
 				}	
-			}  else if(!canRightMove) {
+			}  else if(!rightBlocked) {
 				moveDirection = t.right;
-			} else if(!canLeftMove) {
+			} else if(!leftBlocked) {
 				moveDirection = t.right*-1f;
-			} else if(!canBackMove) {
+			} else if(!backBlocked) {
 				moveDirection = t.forward*-1f;
 			}
 			return true;
@@ -198,21 +198,21 @@ public class EnemyController : MonoBehaviour {
 		if(t.position == toPos && rotDirection == moveDirection) {
 			Walking = false;
 			
-			bool canFrontMove = false;
+			bool frontBlocked = false;
 			bool canEnemyDetect = false;
 			
 			//Front
 			ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward);
 			if(Physics.Raycast(ray, out hit, 1f, lm)) {
 				if((hit.transform.tag == "Stone" && !canCrossStone) || hit.transform.tag == "Wall") {
-					canFrontMove = true;
+					frontBlocked = true;
 				} 
 			}
-			if(findPlayer && Physics.Raycast(ray, out hit, 10f, lm) && hit.transform.tag == "Player" && !canFrontMove) {
+			if(findPlayer && Physics.Raycast(ray, out hit, 10f, lm) && hit.transform.tag == "Player" && !frontBlocked) {
 				canEnemyDetect = true;
 			}
 			
-			if(!canFrontMove){ //canFrontMove == false
+			if(!frontBlocked){ //frontBlocked == false
 				if(!canEnemyDetect) { //canEnemyDetect == false
 					CheckWay();
 				}
@@ -247,15 +247,15 @@ public class EnemyController : MonoBehaviour {
 			a[ "Walk" ].speed = moveSpeed;
 			a.CrossFade("Walk",0.5f);
 
-			bool canFrontMove = false;
+			bool enemyAhead = false;
 			ray = new Ray(new Vector3(t.position.x, 0.5f, t.position.z), t.forward);
 			if(Physics.Raycast(ray, out hit, 1f, lm)) {
 				if(hit.transform.tag == "Enemy") {
-					canFrontMove = true;
+					enemyAhead = true;
 				} 
 			}
 			
-			if(canFrontMove){
+			if(enemyAhead){
 				Walking = false;
 				moveDirection = t.forward*-1f;
 				toPos = curPos;
