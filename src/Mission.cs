@@ -9,7 +9,7 @@ public class Mission : MonoBehaviour
 	[System.NonSerialized]
 	public bool missionClear;
 
-	private int LEVELSTATE;
+	private int levelIndex;
 	private MISSION missionName;
 	private float amountRequest;
 	private float receivedRequest;
@@ -33,13 +33,13 @@ public class Mission : MonoBehaviour
 		trueClear.enabled = false;
 		guiTexture = GetComponent<GUITexture>();
 		// Converts the 1-based level number to an index into MSL.
-		LEVELSTATE = LevelInitial.inst.LEVELSTATE-1;
-		if (Single.Instance().MSL[LEVELSTATE] != null) {
-			missionName = Single.Instance().MSL[LEVELSTATE].MSD[INDEXMISSION-1].missionName;
-			amountRequest = Single.Instance().MSL[LEVELSTATE].MSD[INDEXMISSION-1].amountRequest;
+		levelIndex = LevelInitial.inst.LEVELSTATE-1;
+		if (Single.Instance().MSL[levelIndex] != null) {
+			missionName = Single.Instance().MSL[levelIndex].MSD[INDEXMISSION-1].missionName;
+			amountRequest = Single.Instance().MSL[levelIndex].MSD[INDEXMISSION-1].amountRequest;
 			// A mission already cleared in saved data counts its crystal again on the first
 			// Update.
-			missionClear = Single.Instance().MSL[LEVELSTATE].MSD[INDEXMISSION-1].missionClear;
+			missionClear = Single.Instance().MSL[levelIndex].MSD[INDEXMISSION-1].missionClear;
 		}
 		switch (missionName) {
 		case MISSION.TimeSet :
@@ -79,8 +79,6 @@ public class Mission : MonoBehaviour
 			{
 				switch (missionName) {
 				case MISSION.TimeSet :
-					// KillMon cases read only _Monster[0] or [1], so a level using KillMon03 or
-					// later needs at least two monster entries.
 					receivedRequest = LevelInitial.inst.timeCount;
 					break;
 				case MISSION.ScoreSet :
@@ -90,6 +88,8 @@ public class Mission : MonoBehaviour
 				case MISSION.DestroyStone :
 					receivedRequest = LevelInitial.inst.tempStone;
 					break;
+				// KillMon cases read only _Monster[0] or [1], so a level using KillMon03 or
+				// later needs at least two monster entries.
 				case MISSION.KillMon01 :
 					receivedRequest = LevelInitial.inst._Monster[0].killCount;
 					break;
@@ -152,7 +152,7 @@ public class Mission : MonoBehaviour
 			} else {
 				text.gameObject.SetActive(false);
 				trueClear.enabled = true;
-				Single.Instance().MSL[LEVELSTATE].MSD[INDEXMISSION-1].missionClear = true;
+				Single.Instance().MSL[levelIndex].MSD[INDEXMISSION-1].missionClear = true;
 				LevelInitial.inst.IncreaseCystal();
 				// endProcess makes each mission add its crystal only once.
 				endProcess = true;
