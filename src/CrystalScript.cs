@@ -30,9 +30,8 @@ public class CrystalScript : MonoBehaviour {
 		LevelInitial.inst.StartCoroutine("LevelPassed");
 
 		// Enemies are told only after normal time is restored.
-		GameObject[] enemy = GameObject.FindGameObjectsWithTag("Enemy");
-		foreach (GameObject e1 in enemy){
-		e1.BroadcastMessage("StateClear", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")){
+		enemy.BroadcastMessage("StateClear", SendMessageOptions.DontRequireReceiver);
 		}
 		yield return 0;
 	}

@@ -33,8 +33,7 @@ public class GUIBerserkStatus : MonoBehaviour {
 				// Countdown is local; it starts from berserkTime when the state turns on and is
 				// not resynced.
 				timeCount = pc.berserkTime;
-				int index = pc.berserkIndex;
-				switch(index) {
+				switch(pc.berserkIndex) {
 					case 0:
 					guiTexture.texture = Resources.Load<Texture>("Berserk-BootsUp");
 					break;

@@ -173,8 +173,8 @@ public class LevelInitial : MonoBehaviour
 		// Each Lerp moves a fixed share of the remaining distance per frame, scaled by deltaTime,
 		// so panels ease in and stop when timeScale is 0.
 		if (tween) {
-			guiState.position 	= Vector3.Lerp(guiState.position, new Vector3(guiState.position.x, (-0), guiState.position.z), Time.deltaTime * dalta);
-			guiMission.position = Vector3.Lerp(guiMission.position, new Vector3(guiMission.position.x, (-0.01f), guiMission.position.z), Time.deltaTime * dalta);
+			guiState.position 	= Vector3.Lerp(guiState.position, new Vector3(guiState.position.x, 0, guiState.position.z), Time.deltaTime * dalta);
+			guiMission.position = Vector3.Lerp(guiMission.position, new Vector3(guiMission.position.x, -0.01f, guiMission.position.z), Time.deltaTime * dalta);
 			guiPuase.position 	= Vector3.Lerp(guiPuase.position, new Vector3(1, guiPuase.position.y, guiPuase.position.z), Time.deltaTime * dalta);
 		}
 		if (lvFaild) {
