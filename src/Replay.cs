@@ -37,7 +37,7 @@ public class Replay : MonoBehaviour {
 		Time.timeScale = 1;
 	}
 
-	public void PauseOn(bool boolean) {
-		paused = boolean;
+	public void PauseOn(bool pause) {
+		paused = pause;
 	}
 }

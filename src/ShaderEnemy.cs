@@ -40,8 +40,8 @@ public class ShaderEnemy : MonoBehaviour {
 		}
 	}
 
-	public void ChangeShader(bool boolean) {
-		if(boolean) {
+	public void ChangeShader(bool transparent) {
+		if(transparent) {
 			renderer.material.shader = shader2;
 			renderer.material.color = Color.clear;
 		}
